@@ -12,6 +12,11 @@ public class Change_skin : MonoBehaviour {
 	
 	public List<Texture> skins = new List<Texture>();
 	
+	void Start()
+	{
+		LoadSkin();
+	}
+	
 	public void LoadSkin()
 	{
 		// Assumes six skins; if more than one is marked equipped, the highest index wins because

@@ -218,7 +218,7 @@ public class CharacterMovement : MonoBehaviour
 		// the mirror of 4.4 degrees.
 		if(CameraMove.Reference.CameraState == CamState.stopped)
 		{
-			if(SectionSpawn.current_type == SectionType.center)
+			if(SectionSpawn.current_type == SectionType.stright)
 			{
 				transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(0,0,0), rotsmooth * Time.deltaTime);
 			}

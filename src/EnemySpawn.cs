@@ -58,7 +58,7 @@ public class EnemySpawn : MonoBehaviour {
 		
 		if(CameraMove.Reference.CameraState == CamState.stopped)
 		{
-			if(SectionSpawn.current_type == SectionType.center)
+			if(SectionSpawn.current_type == SectionType.stright)
 			{
 				// The spawner turns toward the section's heading only while the camera is stopped.
 				transform.rotation =  Quaternion.Lerp(transform.rotation, Quaternion.Euler(0,0,0), rotsmooth  *Time.deltaTime);

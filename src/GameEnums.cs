@@ -8,11 +8,7 @@ public enum CamState{menu,instatic,tutorial,stopped};
 /// </summary>
 public enum PPU_info{none,dual_gun,magnet,multiplier,extreme};
 
-public enum PState{retry,defective_mode,defective_alive,run,run_shoot,run_shoot_L,run_shoot_R,hitted,extreme};
-
 public enum SkinStatus{notbought,unequip,equip};
-
-public enum ThisCircuitState{inpool,inuse};
 
 public enum button_type{pause,resume,menu,retry,upgrade,sm_mitter,sm_button,sm_yes,sm_no,share,rate_yes,rate_no,rate_later,quit_yes,quit_no};
 
@@ -20,21 +16,13 @@ public enum charger_state{rolling,attack,stop};
 
 public enum cloudinfo{inpool,inuse};
 
-public enum es{inuse,inpool};
-
-public enum etype{smally,bobobot,charger,spider,cannon,mine};
-
 public enum menu_sta{recycle,can_esc,incinerate,escape};
-
-public enum mine_info{red,green};
 
 public enum panel_info{shield_duration,dual_gun,shield_num,magnet,extreme,multi};
 
 public enum pu_info{dual_gun,magnet,shield,multiplier,extreme,health};
 
 public enum pu_state{inpool,inuse};
-
-public enum slimeinfo{inpool,shooting,pop,onfloor};
 
 public enum toscene{non,menu,upgrade,retry};
 

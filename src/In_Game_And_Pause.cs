@@ -205,7 +205,7 @@ public class In_Game_And_Pause : MonoBehaviour {
 
 		for(int i = 0; i < EnemySpawn.Reference.numOfe; i = i + 1){
 			
-			if(EnemySpawn.Reference.pool_enemy_script[i].enemystate == Enemy_behavior.estate.active){
+			if(EnemySpawn.Reference.pool_enemy_script[i].enemystate == es.inuse){
 				
 				EnemySpawn.Reference.pool_enemy_script[i].health = 0;
 				

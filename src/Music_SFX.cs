@@ -45,7 +45,7 @@ public class Music_SFX : MonoBehaviour
 	/// Does nothing when SFX is off, so a sound started with isloop true never begins and needs no
 	/// stop.
 	/// </summary>
-	public void PlayerSound(int i, bool isloop)
+	public void PlayerSound(int i, bool isloop = false)
 	{
 		if(PersistantGameData.SFXStatus)
 		{
@@ -82,7 +82,7 @@ public class Music_SFX : MonoBehaviour
 		
 	}
 	
-	public void EnemySound(int i, bool isloop)
+	public void EnemySound(int i, bool isloop = false)
 	{
 		if(PersistantGameData.SFXStatus)
 		{

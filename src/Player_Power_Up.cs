@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-public enum PPU_info{none, dual_gun, magnet, multiplier, extreme}
 public class Player_Power_Up : MonoBehaviour {
 
 	public static Player_Power_Up Reference;
@@ -53,7 +52,7 @@ public class Player_Power_Up : MonoBehaviour {
 					// While killall is set, every pooled enemy in move state is zeroed each frame.
 					for(int i = 0; i < EnemySpawn.Reference.numOfe; ++i)
 					{
-						if(EnemySpawn.Reference.pool_enemy_script[i].enemystate == EState.move)
+						if(EnemySpawn.Reference.pool_enemy_script[i].enemystate == es.inuse)
 						{
 							EnemySpawn.Reference.pool_enemy_script[i].health = 0;
 						}
@@ -135,9 +134,9 @@ public class Player_Power_Up : MonoBehaviour {
 				Current_PU = PPU_info.dual_gun;
 				
 				int z;
-				// Finds the first bullet in Move state. The loop has no upper bound, so one such
+				// Finds the first bullet in use. The loop has no upper bound, so one such
 				// bullet must exist.
-				for(z = 0; Shoot_Bullet.Reference.bulletstate[z] != BState.Move; z++)
+				for(z = 0; Shoot_Bullet.Reference.bulletstate[z] != Thisbulletstate.inuse; z++)
 				{
 					//Do Nothing
 				}

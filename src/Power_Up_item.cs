@@ -55,7 +55,7 @@ public class Power_Up_item : MonoBehaviour {
 					int i = 0 ;
 					// Points the gun at the first pooled bullet; this walks past the end of the
 					// array if none is pooled.
-					while(Shoot_Bullet.Reference.bulletstate[i] != ts.inpool){
+					while(Shoot_Bullet.Reference.bulletstate[i] != Thisbulletstate.inpool){
 						i ++;
 
 					}

@@ -39,7 +39,7 @@ public class TitleScreen : MonoBehaviour
 
 	void Start () 
 	{
-		if(cam_script.CameraState == CameraMove.Pos.Start)
+		if(cam_script.CameraState == CamState.menu)
 		{
 			Music_SFX.Reference.MenuSound(0,true);////start the menubgm
 		}
