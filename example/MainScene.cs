@@ -13,6 +13,8 @@ public static partial class Scenes
 		Node<PersistantGameData>("PersistantGameData");
 		Node<Kindle_checker>("Kindle_checker");
 		Node<ChartboostAndroidEventListener>("ChartboostAndroidEventListener");
+		Node<GoogleIABEventListener>("GoogleIABEventListener");
+		Node<AmazonIAPEventListener>("AmazonIAPEventListener");
 
 		GameObject cam = Node("Main Camera", null, V(0, 6.2f, -178.1117f));
 		cam.tag = "MainCamera";

@@ -1,4 +1,4 @@
-// The menu scenes: upgrade, option and stats.
+// The menu scenes: upgrade, option, stats and the friends page.
 using UnityEngine;
 
 public static partial class Scenes
@@ -112,8 +112,39 @@ public static partial class Scenes
 		}
 	}
 
+	/// <summary>
+	/// The sign-in panel with its button, the signed-in panel where the rows are laid out, the offline
+	/// panel; the row prefab lies outside the UI, as a prefab would.
+	/// </summary>
 	static void FriendsPage()
 	{
-		Menu("facebook");
+		Common();
+		friend_page page = Node<friend_page>("friend_page");
+		page.before_login = Panel("before_login", false);
+		UIButtonMessage login = Button<UIButtonMessage>(page.before_login, "login_button", "Sign in");
+		login.target = page.gameObject;
+		login.functionName = "ClickLogin";
+		page.after_login = Panel("after_login", false);
+		page.username = Label(page.after_login, "username");
+		page.myscore = Label(page.after_login, "my_score");
+		page.user_pic = Node<UITexture>("user_pic", page.after_login);
+		page.user_pic.material = Blank();
+		page.plz_ref = Label(page.after_login, "please_refresh", "Pull to refresh", false).gameObject;
+		page.startpoint_1 = Node("startpoint_1", page.after_login, V(-200, 0, 0)).transform;
+		page.startpoint_2 = Node("startpoint_2", page.after_login, V(200, 0, 0)).transform;
+		page.offline = Panel("offline", false);
+		Label(page.offline, "offline_message", "No network");
+		GameObject friends = Panel("friends");
+		page.circuit_sign = Label(friends, "circuit_sign", "Sign in for 250 circuits").gameObject;
+		page.recom_sprite = Node<UISprite>("recommend", friends);
+		page.rec = Node<UIAtlas>("atlas", friends);
+		page.pic_shad = new Shader();
+		page.friendListPerf = Node("friend_row", Node("prefabs", null, V(0, -5000, 0)));
+		Node<UILabel>("rank", page.friendListPerf);
+		Node<UILabel>("name", page.friendListPerf);
+		Node<UILabel>("score", page.friendListPerf);
+		Node<UITexture>("pic", page.friendListPerf);
+		CurrencyBar(friends);
+		BackButton(friends);
 	}
 }
