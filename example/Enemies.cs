@@ -13,7 +13,7 @@ public static partial class Scenes
 			spawner.spawnpoints[b] = new ListContainer();
 			for(int p = 0; p < 6; p++)
 			{
-				spawner.spawnpoints[b].points[p] = Node("slot_" + b + "_point_" + p, spawner.gameObject, V(10 * b - 10, -10 + 4 * p, 60 + 5 * (p % 2)));
+				spawner.spawnpoints[b].points[p] = Node("slot_" + b + "_point_" + p, spawner.gameObject, V(8 * b - 8, -10 + 4 * p, 60 + 5 * (p % 2)));
 			}
 		}
 
@@ -41,7 +41,7 @@ public static partial class Scenes
 		slimer.smally_enemy = smally;
 		slimer.smally_child = Node("smally_body", smally.gameObject);
 		Clips(slimer.smally_child, "smally_ilde~");
-		slimer.slime_ball = Solid(Node("slime_ball", null, V(3000, 150, -1000)), 3, "slime", true);
+		slimer.slime_ball = Solid(Node("slime_ball", null, V(3000, 150, -1000)), 4, "slime", true);
 		slimer.slime_poped = Node("slime_poped", null, V(3000, 150, -1000));
 		Clips(slimer.slime_poped, "slime_pop:0.2 slime_loop~");
 		slimer.slime_destory = Node("slime_destroy", null, V(3000, 150, -1000), false);

@@ -256,10 +256,10 @@ public static partial class Scenes
 		GameObject two = Node("circuit_group_2", s);
 		for(int i = 0; i < 9; i++) Node("point_" + i, i < 5 ? one : two, V(10 * (i % 3) - 10, -10, 5 + 5 * i));
 		Node("power_up_spwan", s, V(0, -9, 32));
-		Solid(Mesh("obstacle", s), 5, "obstacle").transform.localPosition = V(-20, -8, 15);
-		Solid(Mesh("flame", s), 5, "flame").transform.localPosition = V(20, -8, 35);
-		GameObject fan = Solid(Mesh("fan", s), 5, "fan");
-		fan.transform.localPosition = V(-20, 6, 50);
+		Solid(Mesh("obstacle", s), 4, "obstacle").transform.localPosition = V(-22, -8, 15);
+		Solid(Mesh("flame", s), 4, "flame").transform.localPosition = V(22, -8, 35);
+		GameObject fan = Solid(Mesh("fan", s), 4, "fan");
+		fan.transform.localPosition = V(-22, 6, 50);
 		Fan script = fan.AddComponent<Fan>();
 		script.sm = move;
 		script.fan_render = fan.GetComponent<MeshRenderer>();

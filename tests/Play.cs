@@ -102,10 +102,15 @@ public sealed class Play : IDisposable
 		return condition();
 	}
 
-	/// <summary>Moves the player by dx, dy in one frame of a drag (at sensitivity 1), too short to shoot.</summary>
+	/// <summary>Moves the player by dx, dy (at sensitivity 1) with a drag of a few frames, too short to shoot.</summary>
 	public void Steer(float dx, float dy)
 	{
-		Frame(TouchPhase.Moved, dx * 10, dy * 10);
+		Transform player = CharacterMovement.Reference.transform;
+		Vector3 target = player.position + new Vector3(dx, dy, 0);
+		for(int i = 0; i < 6 && Vector3.Distance(player.position, target) > 0.05f; i++)
+		{
+			Frame(TouchPhase.Moved, (target.x - player.position.x) * 10, (target.y - player.position.y) * 10);
+		}
 		Frame(TouchPhase.Ended);
 	}
 
