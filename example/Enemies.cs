@@ -117,7 +117,8 @@ public static partial class Scenes
 		Mine_Position layout = group.AddComponent<Mine_Position>();
 		layout.enemy_script = e;
 		for(int i = 0; i < 9; i++) layout.sets.Add(Node("set_" + i, group, V(12 * (i % 3) - 12, -10 + 6 * (i / 3 % 2), 15 * (i / 3))).transform);
-		GameObject blast = Node("mine_explosion", null, V(3100, 100, 0), false);
+		GameObject blast = Prefab("mine_explosion");
+		blast.AddComponent<DelayedDestroy>();
 		layout.mines = new GameObject[5];
 		Mine[] mines = new Mine[5];
 		for(int i = 0; i < 5; i++)

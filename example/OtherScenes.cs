@@ -114,7 +114,7 @@ public static partial class Scenes
 
 	/// <summary>
 	/// The sign-in panel with its button, the signed-in panel where the rows are laid out, the offline
-	/// panel; the row prefab lies outside the UI, as a prefab would.
+	/// panel, and the prefab of a row.
 	/// </summary>
 	static void FriendsPage()
 	{
@@ -139,7 +139,7 @@ public static partial class Scenes
 		page.recom_sprite = Node<UISprite>("recommend", friends);
 		page.rec = Node<UIAtlas>("atlas", friends);
 		page.pic_shad = new Shader();
-		page.friendListPerf = Node("friend_row", Node("prefabs", null, V(0, -5000, 0)));
+		page.friendListPerf = Prefab("friend_row");
 		Node<UILabel>("rank", page.friendListPerf);
 		Node<UILabel>("name", page.friendListPerf);
 		Node<UILabel>("score", page.friendListPerf);

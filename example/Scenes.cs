@@ -84,6 +84,12 @@ public static partial class Scenes
 		return a;
 	}
 
+	/// <summary>A prefab lies in an inactive holder, out of the scene as Unity keeps one; its copies are active.</summary>
+	static GameObject Prefab(string name)
+	{
+		return Node(name, Node("prefabs", null, V(0, -5000, 0), false));
+	}
+
 	static Texture Blank(string name) { return new Texture { name = name }; }
 	static Material Blank() { return new Material(null); }
 	static GameObject Particles(string name, GameObject parent = null) { return Node<ParticleSystem>(name, parent).gameObject; }
