@@ -21,6 +21,9 @@ public sealed class Play : IDisposable
 	public readonly string Prefs;
 	Session session;
 
+	// A broken job can leave a script's loop spinning (a pool that never refills): the run then fails instead of hanging.
+	readonly System.Threading.Timer watchdog = new System.Threading.Timer(_ => Environment.FailFast("a test ran over two minutes: the game is stuck"), null, 120000, -1);
+
 	public Play(string prefs = null)
 	{
 		foreach(KeyValuePair<FieldInfo, object> f in fresh) f.Key.SetValue(null, f.Value is Array ? ((Array)f.Value).Clone() : f.Value);
@@ -140,6 +143,7 @@ public sealed class Play : IDisposable
 
 	public void Dispose()
 	{
+		watchdog.Dispose();
 		Console.SetOut(stdout);
 		Console.SetError(stderr);
 		Assert.Equal("", errors.ToString());
