@@ -14,11 +14,10 @@ namespace UnityEngine
 	{
 		public Texture mainTexture;
 		public Color color = Color.white;
-		public Shader shader;
 		readonly Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
 		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 
-		public Material(Shader shader) { this.shader = shader; }
+		public Material(Shader shader) {}
 
 		public void SetTextureScale(string propertyName, Vector2 scale) { scales[propertyName] = scale; }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
@@ -67,7 +66,6 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public bool loop;
-		public AudioClip clip;
 		public bool isPlaying;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }

@@ -59,8 +59,6 @@ namespace UnityEngine
 		public int layer;
 		internal bool active = true;
 
-		public GameObject() : this("New Game Object") {}
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -264,9 +262,7 @@ namespace UnityEngine
 	/// </summary>
 	public sealed class WWW : YieldInstruction
 	{
-		public readonly string url;
-		public WWW(string url) { this.url = url; }
-		public bool isDone { get { return true; } }
+		public WWW(string url) {}
 		public Texture2D texture { get { return new Texture2D(); } }
 	}
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; }
 		internal static double exactTime;
 		internal static double realTime;
-		public static float time { get { return (float)exactTime; } }
 		public static float realtimeSinceStartup { get { return (float)realTime; } }
 	}
 
@@ -171,7 +170,7 @@ namespace UnityEngine
 				float t = along - (float)Math.Sqrt(r * r - d2);
 				if(t > best) continue;
 				best = t;
-				hitInfo = new RaycastHit { collider = c, distance = t, point = origin + dir * t };
+				hitInfo = new RaycastHit { collider = c };
 			}
 			return hitInfo.collider != null;
 		}
