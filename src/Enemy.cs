@@ -220,6 +220,9 @@ public class Enemy : MonoBehaviour {
 					// its next Update.
 					Mine_Position.random_set = Random.Range(0,5);	
 					Mine_Position.sorted = false;
+					// Hidden at its death, which ended its chain blasts, the group waits shown so that
+					// each Mine makes itself whole again before the next use.
+					gameObject.SetActive(true);
 				}
 				if (enemy_type == etype.cannon) 
 				{

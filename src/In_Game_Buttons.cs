@@ -74,6 +74,7 @@ public class In_Game_Buttons : MonoBehaviour {
 				
 				In_Game_And_Pause.Reference.rate_message.SetActive(false);
 				PersistantGameData.SaveStats();
+				PersistantGameData.SaveSettings();
 
 				break;
 
@@ -83,6 +84,7 @@ public class In_Game_Buttons : MonoBehaviour {
 				PersistantGameData.NumberOfPlays_forrate = 0;
 				
 				PersistantGameData.SaveStats();
+				PersistantGameData.SaveSettings();
 				
 				In_Game_And_Pause.Reference.rate_message.SetActive(false);
 				

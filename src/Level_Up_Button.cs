@@ -10,9 +10,6 @@ public class Level_Up_Button : MonoBehaviour {
 	void OnClick()
 	{
         Music_SFX.Reference.MenuSound(1, false);
-		// Saves before the purchase, so the new level and balance are written only by the next
-		// SaveItems call.
-		PersistantGameData.SaveItems();
 		switch(pu_type)
 		{
 		case panel_info.shield_duration:
@@ -60,5 +57,6 @@ public class Level_Up_Button : MonoBehaviour {
 			}
 			break;
 		}
+		PersistantGameData.SaveItems();
 	}
 }

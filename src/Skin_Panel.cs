@@ -11,8 +11,6 @@ public class Skin_Button : MonoBehaviour {
 	void OnClick()
 	{
         Music_SFX.Reference.MenuSound(1,false);
-		// Saves before the change, so this click's result is stored only by a later save.
-		PersistantGameData.SaveItems();
 		switch(mytype)
 		{
 		case SkinStatus.notbought:
@@ -51,7 +49,7 @@ public class Skin_Button : MonoBehaviour {
 			PersistantGameData.Skins[0] = SkinStatus.equip;  // default skin if none is equipped
 			break;
 		}
-		
+		PersistantGameData.SaveItems();
 	}
 }
 

@@ -202,7 +202,7 @@ public class Upgrade_panel : MonoBehaviour {
 			
 			// buttons[0] is the buy button and buttons[1] the maxed one, toggled at the 99 cap
 			// used by Level_Up_Button.
-			if(PersistantGameData.ShieldAmount == 99)
+			if(PersistantGameData.ShieldAmount >= 99)
 			{
 				buttons[0].SetActive(false);
 				buttons[1].SetActive(true);	

@@ -149,6 +149,7 @@ public class EndTests
 			Assert.False(Play.Shown("rate"));
 			Assert.True(PersistantGameData.RatedApp);
 			Assert.Contains("NumberOfPlays_forrate=0", File.ReadAllText(play.Prefs));
+			Assert.Contains("RatedApp=1", File.ReadAllText(play.Prefs));
 		}
 	}
 
@@ -164,6 +165,7 @@ public class EndTests
 				Assert.False(Play.Shown("rate"));
 				Assert.Equal(answer == "rate_no", PersistantGameData.RatedApp);
 				Assert.Contains("NumberOfPlays_forrate=0", File.ReadAllText(play.Prefs));
+				Assert.Equal(answer == "rate_no", File.ReadAllText(play.Prefs).Contains("RatedApp=1"));
 			}
 		}
 		foreach(string saved in new[] { "NumberOfPlays_forrate=4", "RatedApp=1" })

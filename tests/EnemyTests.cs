@@ -108,7 +108,13 @@ public class EnemyTests
 			Assert.True(play.Until(() => Engine.Objects.Count(o => o.name == "mine_explosion(Clone)") == 4, 1));
 			Assert.True(play.Until(() => group.enemystate == es.inpool, 1.5f));
 			Assert.Equal(kills + 1, PersistantGameData.Reference.EnemiesKilledCurrentGame);
-			Assert.False(group.gameObject.activeSelf);
+
+			EnemySpawn.Reference.spawnMine();
+			play.Do("wait 0.1");
+			Assert.All(mines, m => Assert.True(m.transform.GetChild(0).gameObject.activeSelf && m.collider.enabled && m.personal_health == m.intital_personal_health));
+			mines[0].personal_health = 0;
+			Assert.True(play.Until(() => group.enemystate == es.inpool, 1.5f));
+			Assert.Equal(kills + 2, PersistantGameData.Reference.EnemiesKilledCurrentGame);
 		}
 	}
 

@@ -29,6 +29,9 @@ public class MenuTests
 			Assert.True(Play.Shown("level_up_shield_duration_2"));
 			Assert.False(Play.Shown("level_up_shield_duration_1"));
 			Assert.Equal("2500", Play.Find<UILabel>("circuits_owned").text);
+			play.Do("tap currency_bar", "wait 0.1");
+			Assert.Equal(2, PersistantGameData.ShieldDuration);
+			Assert.Equal("2500", Play.Find<UILabel>("circuits_owned").text);
 		}
 	}
 
@@ -47,6 +50,12 @@ public class MenuTests
 			Assert.False(Play.Shown("buy_shield"));
 			Assert.True(Play.Shown("shields_maxed"));
 		}
+		using(Play play = Play.Saved("ShieldAmount=100"))
+		{
+			play.Do("wait 1", "tap upgrade_screen", "wait 1.2");
+			Assert.False(Play.Shown("buy_shield"));
+			Assert.True(Play.Shown("shields_maxed"));
+		}
 	}
 
 	[Fact]
@@ -59,6 +68,7 @@ public class MenuTests
 			Assert.Equal(SkinStatus.equip, PersistantGameData.Skins[1]);
 			Assert.Equal(SkinStatus.unequip, PersistantGameData.Skins[0]);
 			Assert.True(Play.Shown("tick_1"));
+			Assert.Contains("skin1=2", File.ReadAllText(play.Prefs));
 			play.Do("tap equip_skin_0");
 			Assert.Equal(SkinStatus.equip, PersistantGameData.Skins[0]);
 			Assert.Equal(SkinStatus.unequip, PersistantGameData.Skins[1]);
