@@ -11,7 +11,7 @@ public static partial class Scenes
 	{
 		Common();
 		Node<PersistantGameData>("PersistantGameData");
-		Node<Kindle_checker>("Kindle_checker");
+		Node<Kindle_checker>("Kindle_checker").iskindle = kindle;
 		Node<ChartboostAndroidEventListener>("ChartboostAndroidEventListener");
 		Node<GoogleIABEventListener>("GoogleIABEventListener");
 		Node<AmazonIAPEventListener>("AmazonIAPEventListener");
@@ -204,8 +204,9 @@ public static partial class Scenes
 
 	/// <summary>
 	/// Six pooled sections (the last one is never drawn), 65 units apart: a turn section turns 4.4
-	/// degrees while it passes, the heading that the player and the spawner turn to. Their circuits and
-	/// power-ups pass the camera before the section is retired. The triggers reach across the tunnel.
+	/// degrees while it passes, the heading that the player and the spawner turn to. StartPoint, the
+	/// spawn trigger and EndPoint are thin boxes across the tunnel, 25 units before the section and 20
+	/// past its end, so its circuits and power-up pass the camera before the section is retired.
 	/// </summary>
 	static void Track()
 	{
@@ -241,17 +242,26 @@ public static partial class Scenes
 		}
 	}
 
+	/// <summary>A thin box trigger, wider and taller than the steering bounds and a turned section's drift.</summary>
+	static GameObject Gate(GameObject go)
+	{
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.size = V(100, 40, 4);
+		box.isTrigger = true;
+		return go;
+	}
+
 	static GameObject Section(string name, SectionType type, SectionSpawn spawn)
 	{
 		GameObject s = Node(name, null, V(1000, -500, -1356.908f));
 		Section_move move = s.AddComponent<Section_move>();
 		move.Type = type;
 		Node("sectionend", s, V(0, 0, 70));
-		StartPoint start = Solid(Node("StartPoint", s), 25, null, true).AddComponent<StartPoint>();
+		StartPoint start = Gate(Node("StartPoint", s, V(0, 0, -25))).AddComponent<StartPoint>();
 		start.SS = spawn;
 		start.sec = move;
-		Solid(Node("EndPoint", s, V(0, 0, 60)), 25, null, true).AddComponent<EndPoint>().sec = move;
-		Solid(Node("EnemySpawnTrigger", s, V(0, 0, 5)), 25, null, true).AddComponent<EnemySpawnTrigger>();
+		Gate(Node("EndPoint", s, V(0, 0, 85))).AddComponent<EndPoint>().sec = move;
+		Gate(Node("EnemySpawnTrigger", s, V(0, 0, -20))).AddComponent<EnemySpawnTrigger>();
 		GameObject one = Node("circuit_group_1", s);
 		GameObject two = Node("circuit_group_2", s);
 		for(int i = 0; i < 9; i++) Node("point_" + i, i < 5 ? one : two, V(10 * (i % 3) - 10, -10, 5 + 5 * i));

@@ -69,13 +69,14 @@ public static partial class Scenes
 		BackButton(page);
 	}
 
+	/// <summary>An off/on pair, or a sensitivity pair in the middle state: its _stopped button hidden.</summary>
 	static GameObject[] Pair(GameObject page, string name, option_buttons.myoption_b type)
 	{
 		GameObject[] pair = new GameObject[2];
 		string[] looks = name.StartsWith("sensitivity") ? new[] { "_stopped", "" } : new[] { "_off", "_on" };
 		for(int i = 0; i < 2; i++)
 		{
-			option_buttons b = Button<option_buttons>(page, name + looks[i], name + looks[i]);
+			option_buttons b = Button<option_buttons>(page, name + looks[i], name + looks[i], looks[i] != "_stopped");
 			b.mytype = type;
 			pair[i] = b.gameObject;
 		}

@@ -1,5 +1,5 @@
 // Starts the game as Unity would and plays it with typed lines (see Session.Do), one command a line.
-// Usage: dotnet run --project example [--offline] [PREFS_FILE]
+// Usage: dotnet run --project example [--offline] [--kindle] [PREFS_FILE]
 using System;
 using System.IO;
 using UnityEngine;
@@ -12,6 +12,7 @@ static class Program
 		foreach(string arg in args)
 		{
 			if(arg == "--offline") Application.internetReachability = NetworkReachability.NotReachable;
+			else if(arg == "--kindle") Scenes.kindle = true;
 			else prefs = arg;
 		}
 		Session session = new Session(prefs);

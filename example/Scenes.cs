@@ -8,6 +8,8 @@ public static partial class Scenes
 {
 	const int EnemyLayer = 8;
 	static GameObject ui;
+	/// <summary>The Kindle build (--kindle): the main scene's Kindle_checker says so, and Amazon's store sells.</summary>
+	public static bool kindle;
 
 	public static void Register()
 	{

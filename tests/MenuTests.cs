@@ -103,6 +103,7 @@ public class MenuTests
 			Assert.False(PersistantGameData.SFXStatus);
 			Assert.True(PersistantGameData.TutorialStatus);
 
+			Assert.False(Play.Shown("sensitivity_up_stopped"));
 			play.Do("tap sensitivity_down_stopped");
 			Assert.Equal("1", Play.Find<UILabel>("sensitivity").text);
 			for(int i = 0; i < 4; i++) play.Do("tap sensitivity_up");

@@ -142,6 +142,48 @@ public class RunTests
 		}
 	}
 
+	[Fact]
+	public void J9_EndlessTrack_APlayerAtEachCornerOrWeavingFromWallToWallKeepsGettingSections()
+	{
+		using(Play play = Play.Saved().Run())
+		{
+			int turns = 0, hits = 0;
+			Vector2[] corners = { new Vector2(24, 9.706843f), new Vector2(24, -9.944176f), new Vector2(-24, 9.706843f), new Vector2(-24, -9.944176f) };
+			foreach(Vector2 corner in corners)
+			{
+				play.Steer(corner.x - Player.position.x, corner.y - Player.position.y);
+				Sections(play, 10, t => {}, ref turns, ref hits);
+			}
+			Sections(play, 15, t => { if(t % 15 == 0) play.Steer(t % 30 == 0 ? 48 : -48, 0); }, ref turns, ref hits);
+			Assert.True(turns > 3);
+			Assert.True(hits > 3);
+		}
+	}
+
+	/// <summary>
+	/// Plays the frames with the player kept alive: a new section with its power-up comes at least every
+	/// 3 s. Counts the turn sections that came to the front and the hazards hit.
+	/// </summary>
+	static void Sections(Play play, float seconds, System.Action<int> each, ref int turns, ref int hits)
+	{
+		int waited = 0;
+		GameObject front = SectionSpawn.Reference.queuesects[0];
+		for(int t = 0; t < seconds * 30; t++)
+		{
+			Player_Health.Reference.health = 2;
+			each(t);
+			play.Do("wait 0.03");
+			if(Player_Health.Reference.health < 2) hits++;
+			Assert.True(++waited < 90, "no new section for 3 s");
+			if(SectionSpawn.Reference.queuesects[0] == front) continue;
+			front = SectionSpawn.Reference.queuesects[0];
+			waited = 0;
+			if(SectionSpawn.current_type != SectionType.stright) turns++;
+			Assert.Single(SectionSpawn.Reference.queuesects[2].transform.Cast<Transform>(), c => c.GetComponent<Power_Up_item>() != null);
+			Assert.Contains(SectionSpawn.Reference.queuesects[2].transform.Find("circuit_group_1").Cast<Transform>(), c => c.tag == "circuit");
+		}
+	}
+
 	static CircuitStruct Ahead(float within)
 	{
 		return Circuit_Spawn.Reference.circuits.Where(c => c.circuitstate == ThisCircuitState.inuse && c.cricuit_pool.transform.position.z > Player.position.z + 5

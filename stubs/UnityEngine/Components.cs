@@ -45,7 +45,7 @@ namespace UnityEngine
 	public class MeshRenderer : Renderer {}
 	public class SkinnedMeshRenderer : Renderer {}
 
-	/// <summary>Every collider is a sphere about its object's world position.</summary>
+	/// <summary>A collider is a sphere about its object's world position, but for a box trigger.</summary>
 	public class Collider : Component
 	{
 		public bool enabled = true;
@@ -54,6 +54,12 @@ namespace UnityEngine
 	}
 
 	public class SphereCollider : Collider {}
+
+	/// <summary>A box about its object's position, in its object's turned frame: it meets spheres only.</summary>
+	public class BoxCollider : Collider
+	{
+		public Vector3 size = Vector3.one;
+	}
 
 	public class ParticleSystem : Component
 	{
