@@ -137,7 +137,7 @@ public class Circuit_Spawn : MonoBehaviour {
 	public void SpawnCircuitsForThree(){
 		List<GameObject> grid_secs = SectionSpawn.Reference.queuesects;
 		for(int i = 0 ; i < 3 ; i++){
-			if(grid_secs[i].name != "Level_Section_obstacle_blades" || grid_secs[i].name !="Level_Section_obstacle_thrusters"){
+			if(grid_secs[i].name != "Level_Section_obstacle_blades" && grid_secs[i].name !="Level_Section_obstacle_thrusters"){
 
 				Transform circuit_group_one = grid_secs[i].transform.FindChild("circuit_group_1");
 				Transform circuit_group_two = grid_secs[i].transform.FindChild("circuit_group_2");
@@ -174,13 +174,13 @@ public class Circuit_Spawn : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Fills the newest section with exactly 9 circuits; the section must supply at least 9 points.
+	/// Fills the newest section with 9 circuits; an obstacle section has no points and gets none.
 	/// </summary>
 	public void SpawnCircuitsForNext(){
 		GameObject grid_secs = SectionSpawn.Reference.queuesects[2];
 		Nextpoints.Clear();
 
-		if(grid_secs.name != "Level_Section_obstacle_blades" || grid_secs.name !="Level_Section_obstacle_thrusters"){
+		if(grid_secs.name != "Level_Section_obstacle_blades" && grid_secs.name !="Level_Section_obstacle_thrusters"){
 			Transform circuit_group_one = grid_secs.transform.FindChild("circuit_group_1");
 			Transform circuit_group_two = grid_secs.transform.FindChild("circuit_group_2");
 			foreach(Transform points in circuit_group_one){
@@ -203,7 +203,7 @@ public class Circuit_Spawn : MonoBehaviour {
 		int j = Random.Range(0, numOfcircuit_poolobj-1);
 		// Keeps drawing random indices until 9 free circuits are placed; if fewer than 9 are free
 		// this never ends.
-		while(i != 9 ){
+		while(i != 9 && i < Nextpoints.Count){
 			if(circuits[j].circuitstate != ThisCircuitState.inuse){
 				circuits[j].cricuit_pool.transform.position = Nextpoints[i].points.position;
 				circuits[j].cricuit_pool.transform.parent = Nextpoints[i].sections.transform;

@@ -124,10 +124,13 @@ public class Enemy : MonoBehaviour {
 		if (hit.tag == "bullet" && hittable == true) 
 		{
 			// Effects are placed 10 units nearer the camera on z so they draw in front of the
-			// enemy.
-			hit_orange.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - 10);
-			//do health stuff
-			StartCoroutine(PlayHit());
+			// enemy; cannon and mine have none.
+			if(enemy_type != etype.cannon && enemy_type != etype.mine)
+			{
+				hit_orange.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z - 10);
+				//do health stuff
+				StartCoroutine(PlayHit());
+			}
 			// The killing hit resets the spawner timer, so the next spawn waits the full delay
 			// after this death.
 			if(health == 1)

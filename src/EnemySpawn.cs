@@ -109,8 +109,12 @@ public class EnemySpawn : MonoBehaviour {
 						
 						int E = Random.Range(0,5);
 						
-						// Loops until a free enemy is found; if enemies 0..4 are all in use, this
-						// never ends.
+						// With enemies 0..4 all in use, the slot waits for one to come back.
+						if(pool_enemy_script.GetRange(0,5).TrueForAll(e => e.enemystate == es.inuse))
+						{
+							break;
+						}
+						// Loops until a free enemy is found.
 						while(pool_enemy_script[E].enemystate == es.inuse)
 						{
 							E = Random.Range(0,5);	

@@ -103,8 +103,7 @@ public class Shoot_Bullet : MonoBehaviour {
 
 
 			// Wraps the index before it runs off the pool end. If slot 0 is busy this scans upward
-			// for any free slot, and the scan has no bound, so at least one bullet must be in the
-			// pool.
+			// for any free slot; with none free the index waits at the busy slot 0.
 			if(current_Index >= numOfp-1)
 			{
 				if(bulletstate[0] == Thisbulletstate.inpool)
@@ -114,7 +113,8 @@ public class Shoot_Bullet : MonoBehaviour {
 				else
 				{
 					print ("0 is inuse");
-					for(int s= 0;;s++)
+					current_Index = 0;
+					for(int s= 0; s < numOfp; s++)
 					{
 						if(bulletstate[s] == Thisbulletstate.inpool)
 						{
@@ -152,9 +152,9 @@ public class Shoot_Bullet : MonoBehaviour {
 					
 				}
 
-				// The second bullet uses the slot after the first; current_Index may reach
-				// numOfp-1 here, which the wrap above only handles on the next frame.
-				if(Player_Power_Up.Reference.Current_PU == PPU_info.dual_gun && bulletstate[current_Index] == Thisbulletstate.inpool)
+				// The second bullet uses the slot after the first; past the pool end it waits for the
+				// wrap above on the next frame.
+				if(Player_Power_Up.Reference.Current_PU == PPU_info.dual_gun && current_Index < numOfp && bulletstate[current_Index] == Thisbulletstate.inpool)
 				{
 					bullet_pool[current_Index].transform.position = left_hand.position;
 					if(!locked_on)

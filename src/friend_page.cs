@@ -124,10 +124,12 @@ public class friend_page : MonoBehaviour {
 		}
 		else if(!FB.IsLoggedIn){
 
+			offline.SetActive(false);
 			before_login.SetActive(true);
 			after_login.SetActive(false);
 		}
 		else{
+			offline.SetActive(false);
 			before_login.SetActive(false);
 			after_login.SetActive(true);
 
@@ -137,17 +139,18 @@ public class friend_page : MonoBehaviour {
 
 				DrawRanks();
 
-				// Pictures arrive by coroutine after the rows exist, so each frame reapplies any
-				// picture that has loaded since. A new Material is made per row per frame.
+				// Pictures arrive by coroutine after the rows exist, so each frame applies any
+				// picture that has loaded since, once: it leaves friendImages when its row shows it.
 				foreach(KeyValuePair<string, Transform> t in FLlist)
 				{
-					Material mat_2 = new Material(pic_shad);
 					Texture texture;
 					
 					if(friendImages.TryGetValue(t.Key,out texture)){
 						
+						Material mat_2 = new Material(pic_shad);
 						mat_2.mainTexture = texture;
 						t.Value.transform.Find("pic").GetComponent<UITexture>().material = mat_2;
+						friendImages.Remove(t.Key);
 
 					}
 				}
@@ -166,7 +169,7 @@ public class friend_page : MonoBehaviour {
 	//Get the user's public profile and friends' IDs.
 	public void LoginCallback(FBResult result){
 
-		if(!PersistantGameData.FacebookShare){
+		if(!PersistantGameData.FacebookShare && FB.IsLoggedIn){
 			//code where you give out the tokens
 			PersistantGameData.CircuitAmountOwned += 250;
 			PersistantGameData.FacebookShare = true;
@@ -194,7 +197,11 @@ public class friend_page : MonoBehaviour {
 			showed[a] = false;
 		}
 		friendImages = new Dictionary<string, Texture>();
-
+		// Rows from an earlier reply are removed, so DrawRanks lays them out afresh.
+		foreach(Transform row in FLlist.Values){
+			Destroy(row.gameObject);
+		}
+		FLlist.Clear();
 
 		// Posts the local best only when it is at least the posted value, so the posted score
 		// never goes down. The post result is ignored.
@@ -265,8 +272,6 @@ public class friend_page : MonoBehaviour {
 					
 				}
 				
-				// Add throws if the id is already present, so DrawRanks must run only once per
-				// GetDetails.
 				FLlist.Add((string)user["id"],fr_1.transform);
 				
 				showed[i_iter - 1] = true;
@@ -304,8 +309,8 @@ public class friend_page : MonoBehaviour {
 		WWW www = new WWW(url);
 		yield return www;
 		
-		// Add throws if the same uid is loaded twice before GetDetails resets the dictionary.
-		friendImages.Add(uid, www.texture);
+		// A load that an earlier GetDetails started may end after a later one's: the last one stays.
+		friendImages[uid] = www.texture;
 	}
 
 

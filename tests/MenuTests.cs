@@ -159,6 +159,16 @@ public class MenuTests
 			Assert.Equal(260, PersistantGameData.CircuitAmountOwned);
 			Assert.Contains("CircuitAmount=260", File.ReadAllText(play.Prefs));
 
+			// The picture is applied once, and a late answer of the SDK's init lays the rows out afresh.
+			play.Do("wait 0.1");
+			UITexture pic = Play.Find<UITexture>("pic");
+			Material shown = pic.material;
+			play.Do("wait 0.1");
+			Assert.Same(shown, pic.material);
+			friend_page.Reference.SetInit();
+			play.Do("wait 0.1");
+			Assert.Single(Engine.Objects, o => o.name == "friend_row(Clone)");
+
 			play.Do("tap back_button", "wait 1", "tap friend_plate", "wait 1.2");
 			Assert.True(Play.Shown("after_login"));
 			Assert.False(Play.Shown("circuit_sign"));
@@ -167,7 +177,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J27_FriendsPage_WithoutANetworkOnlyTheOfflinePanelShows()
+	public void J27_FriendsPage_WithoutANetworkOnlyTheOfflinePanelShowsUntilItComesBack()
 	{
 		using(Play play = Play.Saved())
 		{
@@ -176,6 +186,10 @@ public class MenuTests
 			Assert.True(Play.Shown("offline"));
 			Assert.False(Play.Shown("before_login"));
 			Assert.False(Play.Shown("after_login"));
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			play.Do("wait 0.1");
+			Assert.False(Play.Shown("offline"));
+			Assert.True(Play.Shown("before_login"));
 		}
 	}
 

@@ -115,6 +115,23 @@ public class RunTests
 	}
 
 	[Fact]
+	public void J8_Shooting_RapidFireWithTheDualGunWaitsForAFreeBulletAtThePoolsEnd()
+	{
+		using(Play play = Play.Saved().Run())
+		{
+			Shoot_Bullet gun = Shoot_Bullet.Reference;
+			gun.shooting_rate = 0;
+			play.Steer(0, 20);
+			play.Frame(TouchPhase.Began);
+			play.Until(() => false, 0.5f, true);
+			Player_Power_Up.Reference.GetAPowerUp(0);
+			play.Until(() => false, 1.5f, true);
+			Assert.Contains("0 is inuse", play.Log);
+			Assert.True(gun.bulletstate.Count(s => s == Thisbulletstate.inuse) > 20);
+		}
+	}
+
+	[Fact]
 	public void J9_EndlessTrack_LeavingTheFrontSectionQueuesANewOneWithCircuitsAndAPowerUp()
 	{
 		using(Play play = Play.Saved().Run())
@@ -238,6 +255,24 @@ public class RunTests
 	}
 
 	[Fact]
+	public void J10_Circuits_AnObstacleSectionGetsNoneAndTheNextSectionsStillGetTheirs()
+	{
+		using(Play play = Play.Saved())
+		{
+			play.Do("wait 1");
+			GameObject obstacle = SectionSpawn.Reference.poolsects.First(s => !SectionSpawn.Reference.queuesects.Contains(s));
+			obstacle.name = "Level_Section_obstacle_blades";
+			Object.Destroy(obstacle.transform.Find("circuit_group_1").gameObject);
+			Object.Destroy(obstacle.transform.Find("circuit_group_2").gameObject);
+			play.Run();
+			Assert.True(play.Until(() => { Player_Health.Reference.health = 2; return SectionSpawn.Reference.queuesects[2] == obstacle; }, 20));
+			Assert.Empty(Circuit_Spawn.Reference.Nextpoints);
+			Assert.True(play.Until(() => { Player_Health.Reference.health = 2; return SectionSpawn.Reference.queuesects[2] != obstacle; }, 3));
+			Assert.Contains(SectionSpawn.Reference.queuesects[2].transform.Find("circuit_group_1").Cast<Transform>(), c => c.tag == "circuit");
+		}
+	}
+
+	[Fact]
 	public void J11_Enemies_SpawningOpensAtTheTriggerAndBulletsKillAnEnemyBackIntoThePool()
 	{
 		using(Play play = Play.Saved().Run())
@@ -278,6 +313,27 @@ public class RunTests
 			Assert.True(play.Until(() => cannon.enemystate == es.inpool, 10));
 			Assert.True(EnemySpawn.Reference.okay_to_spawn);
 			Assert.DoesNotContain("U Get a power up!", play.Log);
+		}
+	}
+
+	[Fact]
+	public void J11_Enemies_AFreeSlotWaitsWhileAllFiveEnemiesAreInUse()
+	{
+		using(Play play = Play.Saved().Run())
+		{
+			// The direct spawns put two enemies in slot 0 and three in slot 2; the cannon frees slot 2 as it leaves.
+			EnemySpawn spawn = EnemySpawn.Reference;
+			spawn.spawnCannon();
+			spawn.spawnBobobot();
+			spawn.spawnCharger();
+			spawn.spawnMine();
+			spawn.spawnSmally();
+			spawn.spawnSpider();
+			Assert.True(play.Until(() => { Player_Health.Reference.health = 2; return !spawn.spawnpoints[2].have_enemy; }, 11));
+			Assert.Equal(es.inpool, spawn.pool_enemy_script[5].enemystate);
+			Assert.False(play.Until(() => { Player_Health.Reference.health = 2; return spawn.spawnpoints[2].have_enemy; }, 3));
+			spawn.pool_enemy_script[3].health = 0;
+			Assert.True(play.Until(() => { Player_Health.Reference.health = 2; return spawn.spawnpoints[2].have_enemy; }, 1));
 		}
 	}
 
