@@ -1,7 +1,6 @@
 // The main scene (circuit_chaser): the title, the player, the track and its enemies, and the run's UI.
 // Coordinates: the camera waits at the title where a retry puts it; the player rides 54 units in front
-// of it until the first section's StartPoint stops it near the world's origin, where bullets aimed at a
-// locked enemy's position fly from.
+// of it until the first section's StartPoint stops it near the world's origin.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -203,7 +202,7 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// Six pooled sections (the last one is never drawn), 65 units apart: a turn section turns 4.4
+	/// Six pooled sections, 65 units apart: a turn section turns 4.4
 	/// degrees while it passes, the heading that the player and the spawner turn to. StartPoint, the
 	/// spawn trigger and EndPoint are thin boxes across the tunnel, 25 units before the section and 20
 	/// past its end, so its circuits and power-up pass the camera before the section is retired.

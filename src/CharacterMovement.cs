@@ -151,7 +151,7 @@ public class CharacterMovement : MonoBehaviour
 					{
 						PlayerState = PState.run_shoot_R;
 					}
-					if(firstfinger.deltaPosition.x < 0.1)
+					if(firstfinger.deltaPosition.x < -0.1)
 					{
 						PlayerState = PState.run_shoot_L;
 					}

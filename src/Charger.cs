@@ -45,9 +45,12 @@ public class Charger : MonoBehaviour {
 				}
 
 			}else if(mystate == charger_state.stop){
-				// Started every frame while stopped, so several waits run; the first to end
-				// restarts the roll.
-				StartCoroutine(play_transform_on());	
+				// shooting is still set from the attack, so the wait that restarts the roll starts
+				// once.
+				if(shooting){
+					StartCoroutine(play_transform_on());	
+					shooting = false;
+				}
 			}
 		}
 

@@ -199,8 +199,7 @@ public class Circuit_Spawn : MonoBehaviour {
 		}
 
 		int i = 0 ;
-		// Random.Range with ints excludes the max, so the last pool entry is never picked here.
-		int j = Random.Range(0, numOfcircuit_poolobj-1);
+		int j = Random.Range(0, numOfcircuit_poolobj);
 		// Keeps drawing random indices until 9 free circuits are placed; if fewer than 9 are free
 		// this never ends.
 		while(i != 9 && i < Nextpoints.Count){
@@ -213,7 +212,7 @@ public class Circuit_Spawn : MonoBehaviour {
 				i++;
 			}
 			else{
-				j = Random.Range(0, numOfcircuit_poolobj-1);
+				j = Random.Range(0, numOfcircuit_poolobj);
 			}
 		}
 

@@ -331,13 +331,12 @@ public class In_Game_And_Pause : MonoBehaviour {
 	public IEnumerator Multi_scale_up(){
 
 		Vector3 big    = new Vector3(0.6f,0.6f,1); 
-		// Scales up to 0.6 and then back to the resting scale. The second tween starts 0.02 s in,
-		// before the first can finish.
+		// Scales up to 0.6 and then back to the resting scale once the first tween has finished.
 		Vector3 org    = new Vector3(0.1869427f,0.1869427f,1); 
 
 		TweenScale.Begin(distance_multi.gameObject, 0.2f, big);
 
-		yield return new WaitForSeconds(0.02f);
+		yield return new WaitForSeconds(0.2f);
 
 		TweenScale.Begin(distance_multi.gameObject, 0.2f, org);
 	}

@@ -95,13 +95,11 @@ public class SectionSpawn : MonoBehaviour
 	{
 		for(int r = 0; r<3;r=r+1)
 		{
-			// Random.Range with ints excludes the top value, so the last pooled section is never
-			// picked. The pool must hold at least three other free sections or these loops never
-			// end.
-			int selectone = Random.Range(0, (numOfp-1));
+			// The pool must hold at least three free sections or these loops never end.
+			int selectone = Random.Range(0, numOfp);
 			while(pool_sect_script[selectone].ThisSecState != SectionState.inpool || queuesects.Contains(poolsects[selectone]))
 			{
-				selectone = Random.Range(0, (numOfp-1));
+				selectone = Random.Range(0, numOfp);
 				if(pool_sect_script[selectone].ThisSecState == SectionState.inpool && queuesects.Contains(poolsects[selectone])==false)
 				{
 					break;
@@ -152,10 +150,10 @@ public class SectionSpawn : MonoBehaviour
 
 	public void SpawnNew()
 	{
-		int selectone = Random.Range(0, (numOfp-1));
+		int selectone = Random.Range(0, numOfp);
 		while(pool_sect_script[selectone].ThisSecState != SectionState.inpool || queuesects.Contains(poolsects[selectone]))
 		{
-			selectone = Random.Range(0, (numOfp-1));
+			selectone = Random.Range(0, numOfp);
 			if(pool_sect_script[selectone].ThisSecState == SectionState.inpool && queuesects.Contains(poolsects[selectone])==false)
 			{
 				break;

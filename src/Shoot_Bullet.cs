@@ -141,9 +141,7 @@ public class Shoot_Bullet : MonoBehaviour {
 					}
 					else
 					{
-						// LookRotation takes a world position as a direction here, so the aim is
-						// from the world origin, not from the hand.
-						bullet_pool[current_Index].transform.rotation =  Quaternion.LookRotation(lock_on_target.transform.position);
+						bullet_pool[current_Index].transform.rotation =  Quaternion.LookRotation(lock_on_target.transform.position - right_hand.position);
 					}
 					bulletstate[current_Index] = Thisbulletstate.inuse;
 					bullet_travel_time[current_Index] = 0.6f;
@@ -163,7 +161,7 @@ public class Shoot_Bullet : MonoBehaviour {
 					}
 					else
 					{
-						bullet_pool[current_Index].transform.rotation =  Quaternion.LookRotation(lock_on_target.transform.position);
+						bullet_pool[current_Index].transform.rotation =  Quaternion.LookRotation(lock_on_target.transform.position - left_hand.position);
 					}
 					bulletstate[current_Index] = Thisbulletstate.inuse;
 					bullet_travel_time[current_Index] = 0.6f;

@@ -148,7 +148,11 @@ public class Smally : MonoBehaviour
 		slime_poped.animation.CrossFade("slime_pop");
 		
 		yield return new WaitForSeconds(0.2F);
-		slimestate = slimeinfo.onfloor;
+		// A slime hit or refired during the pop keeps that state.
+		if(slimestate == slimeinfo.pop)
+		{
+			slimestate = slimeinfo.onfloor;
+		}
 	}
 	
 	/// <summary>

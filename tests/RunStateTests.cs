@@ -148,7 +148,7 @@ public class RunStateTests
 
 			Assert.True(play.Until(() => Play.Find<UILabel>("multiplier").text == "x2", 9));
 			Assert.NotNull(Play.Find<UILabel>("multiplier").GetComponent<TweenScale>());
-			play.Do("wait 0.3");
+			play.Do("wait 0.5");
 			Assert.Equal(0.1869427f, Play.Find<UILabel>("multiplier").transform.localScale.x, 4);
 		}
 	}

@@ -119,13 +119,19 @@ public class RunTests
 	{
 		using(Play play = Play.Saved().Run())
 		{
+			// Held above the power-ups, single shots at once, then the dual gun taken with three bullets out.
 			Shoot_Bullet gun = Shoot_Bullet.Reference;
 			gun.shooting_rate = 0;
 			play.Steer(0, 20);
+			Assert.True(play.Until(() => Player_Power_Up.Reference.Current_PU == PPU_info.none, 3));
+			Power_Up_item item = Power_Up_Spawn.Reference.powerupscript[(int)pu_info.dual_gun];
+			item.mystate = pu_state.inuse;
+			item.transform.position = new Vector3(500, 500, -1000);
 			play.Frame(TouchPhase.Began);
-			play.Until(() => false, 0.5f, true);
-			Player_Power_Up.Reference.GetAPowerUp(0);
+			Assert.True(play.Until(() => gun.bulletstate.Count(s => s == Thisbulletstate.inuse) == 3, 1, true));
+			item.transform.position = Player.position;
 			play.Until(() => false, 1.5f, true);
+			Assert.Equal(PPU_info.dual_gun, Player_Power_Up.Reference.Current_PU);
 			Assert.Contains("0 is inuse", play.Log);
 			Assert.True(gun.bulletstate.Count(s => s == Thisbulletstate.inuse) > 20);
 		}
@@ -142,11 +148,14 @@ public class RunTests
 			Assert.Equal(z - 6f, front.transform.position.z, 1);
 			Assert.InRange(SectionSpawn.Reference.queuesects[1].transform.position.z - front.transform.position.z, 60f, 68f);
 
-			Assert.True(play.Until(() => !SectionSpawn.Reference.queuesects.Contains(front), 2));
+			// A retired section may be queued again at once, so the check waits for one that stays out.
+			GameObject[] queued = SectionSpawn.Reference.queuesects.ToArray();
+			Assert.True(play.Until(() => queued.Any(s => !SectionSpawn.Reference.queuesects.Contains(s)), 3));
+			GameObject retired = queued.First(s => !SectionSpawn.Reference.queuesects.Contains(s));
 			Assert.Equal(3, SectionSpawn.Reference.queuesects.Count);
 			play.Do("wait 0.1");
-			Assert.Equal(SectionState.inpool, front.GetComponent<Section_move>().ThisSecState);
-			Assert.Equal(-1356.908f, front.transform.position.z, 2);
+			Assert.Equal(SectionState.inpool, retired.GetComponent<Section_move>().ThisSecState);
+			Assert.Equal(-1356.908f, retired.transform.position.z, 2);
 			Assert.Equal(SectionState.inuse, SectionSpawn.Reference.queue_sect_script[0].ThisSecState);
 			GameObject added = SectionSpawn.Reference.queuesects[2];
 			int circuits = 0;
@@ -349,7 +358,8 @@ public class RunTests
 			Assert.True(Play.Shown("ink_group"));
 			play.Do("wait 1");
 			Assert.True(Play.Find<UIAnchor>("ink_group").relativeOffset.y < 0);
-			Assert.True(play.Until(() => !Play.Shown("ink_screen_outer"), 3));
+			// Kept alive: a death's save-me would slow the fade.
+			Assert.True(play.Until(() => { Player_Health.Reference.health = 2; return !Play.Shown("ink_screen_outer"); }, 3));
 		}
 	}
 }
