@@ -202,10 +202,10 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// Six pooled sections, 65 units apart: a turn section turns 4.4
-	/// degrees while it passes, the heading that the player and the spawner turn to. StartPoint, the
-	/// spawn trigger and EndPoint are thin boxes across the tunnel, 25 units before the section and 20
-	/// past its end, so its circuits and power-up pass the camera before the section is retired.
+	/// Six pooled sections, 65 units apart: a turn section turns 4.4 degrees while it passes, the heading
+	/// that the player and the spawner turn to. StartPoint, the spawn trigger and EndPoint are thin boxes
+	/// across the tunnel, 25 units before the section and 20 past its end, so its circuits and power-up
+	/// pass the camera before the section is retired.
 	/// </summary>
 	static void Track()
 	{

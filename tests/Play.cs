@@ -105,6 +105,12 @@ public sealed class Play : IDisposable
 		return condition();
 	}
 
+	/// <summary>Until, with the player's health kept up, so that no death's save-me slows the run.</summary>
+	public bool UntilAlive(Func<bool> condition, float seconds)
+	{
+		return Until(() => { Player_Health.Reference.health = 2; return condition(); }, seconds);
+	}
+
 	/// <summary>Moves the player by dx, dy (at sensitivity 1) with a drag of a few frames, too short to shoot.</summary>
 	public void Steer(float dx, float dy)
 	{

@@ -274,9 +274,9 @@ public class RunTests
 			Object.Destroy(obstacle.transform.Find("circuit_group_1").gameObject);
 			Object.Destroy(obstacle.transform.Find("circuit_group_2").gameObject);
 			play.Run();
-			Assert.True(play.Until(() => { Player_Health.Reference.health = 2; return SectionSpawn.Reference.queuesects[2] == obstacle; }, 20));
+			Assert.True(play.UntilAlive(() => SectionSpawn.Reference.queuesects[2] == obstacle, 20));
 			Assert.Empty(Circuit_Spawn.Reference.Nextpoints);
-			Assert.True(play.Until(() => { Player_Health.Reference.health = 2; return SectionSpawn.Reference.queuesects[2] != obstacle; }, 3));
+			Assert.True(play.UntilAlive(() => SectionSpawn.Reference.queuesects[2] != obstacle, 3));
 			Assert.Contains(SectionSpawn.Reference.queuesects[2].transform.Find("circuit_group_1").Cast<Transform>(), c => c.tag == "circuit");
 		}
 	}
@@ -338,11 +338,11 @@ public class RunTests
 			spawn.spawnMine();
 			spawn.spawnSmally();
 			spawn.spawnSpider();
-			Assert.True(play.Until(() => { Player_Health.Reference.health = 2; return !spawn.spawnpoints[2].have_enemy; }, 11));
+			Assert.True(play.UntilAlive(() => !spawn.spawnpoints[2].have_enemy, 11));
 			Assert.Equal(es.inpool, spawn.pool_enemy_script[5].enemystate);
-			Assert.False(play.Until(() => { Player_Health.Reference.health = 2; return spawn.spawnpoints[2].have_enemy; }, 3));
+			Assert.False(play.UntilAlive(() => spawn.spawnpoints[2].have_enemy, 3));
 			spawn.pool_enemy_script[3].health = 0;
-			Assert.True(play.Until(() => { Player_Health.Reference.health = 2; return spawn.spawnpoints[2].have_enemy; }, 1));
+			Assert.True(play.UntilAlive(() => spawn.spawnpoints[2].have_enemy, 1));
 		}
 	}
 
@@ -358,8 +358,7 @@ public class RunTests
 			Assert.True(Play.Shown("ink_group"));
 			play.Do("wait 1");
 			Assert.True(Play.Find<UIAnchor>("ink_group").relativeOffset.y < 0);
-			// Kept alive: a death's save-me would slow the fade.
-			Assert.True(play.Until(() => { Player_Health.Reference.health = 2; return !Play.Shown("ink_screen_outer"); }, 3));
+			Assert.True(play.UntilAlive(() => !Play.Shown("ink_screen_outer"), 3));
 		}
 	}
 }
