@@ -172,8 +172,8 @@ public class CharacterMovement : MonoBehaviour
 				
 				
 				//..............Smoothly Move Player Camera (Control by Mouse/Finger drag)..........................//
-				float new_X = Mathf.Clamp(this.transform.position.x + (Input.GetTouch(0).deltaPosition.x * PersistantGameData.secretive/10), -24f, 24f);
-				float new_Y = Mathf.Clamp(this.transform.position.y + (Input.GetTouch(0).deltaPosition.y * PersistantGameData.secretive/10), -9.944176f, 9.706843f);
+				float new_X = Mathf.Clamp(this.transform.position.x + (Input.GetTouch(0).deltaPosition.x * PersistantGameData.Sensitivity/10), -24f, 24f);
+				float new_Y = Mathf.Clamp(this.transform.position.y + (Input.GetTouch(0).deltaPosition.y * PersistantGameData.Sensitivity/10), -9.944176f, 9.706843f);
 
 				// During the second tutorial the player is held in place while the double tap is
 				// taught.

@@ -20,17 +20,17 @@ public class Option_control : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		// secretive ranges from 1 to 5, and its bounds are enforced by option_buttons.
-		sen_label.text = PersistantGameData.secretive.ToString() ;
+		// Sensitivity ranges from 1 to 5, and its bounds are enforced by option_buttons.
+		sen_label.text = PersistantGameData.Sensitivity.ToString() ;
 
 		// At 1 only the down pair is updated and at 5 only the up pair, so the other pair keeps
 		// the state it was last given.
-		if(PersistantGameData.secretive == 1){
+		if(PersistantGameData.Sensitivity == 1){
 
 			sen_down[0].SetActive(true);
 			sen_down[1].SetActive(false);
 
-		}else if(PersistantGameData.secretive == 5 ){
+		}else if(PersistantGameData.Sensitivity == 5 ){
 
 			sen_up[0].SetActive(true);
 			sen_up[1].SetActive(false);

@@ -33,7 +33,7 @@ public class PersistantGameData : MonoBehaviour
 	public static bool MusicStatus = true;
 	public static bool SFXStatus = true;
 	public static bool TutorialStatus = true;
-	public static int secretive = 1; //every int means a distant config
+	public static int Sensitivity = 1; //every int means a distant config
 	
 	public static int DistanceTravelled = 0;
 	public static int BestDistance = 0;
@@ -120,7 +120,7 @@ public class PersistantGameData : MonoBehaviour
 		MusicStatus = true;
 		SFXStatus = true;
 		TutorialStatus = true;
-		secretive = 1;
+		Sensitivity = 1;
 		
 		DistanceTravelled = 0;
 		BestDistance = 0;
@@ -157,7 +157,7 @@ public class PersistantGameData : MonoBehaviour
 		MultiplierDuration = PlayerPrefs.GetInt("MultiplierDuration");
 		
 		TutorialStatus = Convert.ToBoolean(PlayerPrefs.GetInt("TutorialStatus"));
-		secretive = PlayerPrefs.GetInt("secretive");
+		Sensitivity = PlayerPrefs.GetInt("secretive");
 		
 		for(int i =0; i < Skins.Length; i++)
 		{
@@ -219,7 +219,7 @@ public class PersistantGameData : MonoBehaviour
 		PlayerPrefs.SetInt("MusicStatus",Convert.ToInt32(MusicStatus));
 		PlayerPrefs.SetInt("SFXStatus", Convert.ToInt32(SFXStatus));
 		PlayerPrefs.SetInt("TutorialStatus",Convert.ToInt32(TutorialStatus));
-		PlayerPrefs.SetInt("secretive", secretive);
+		PlayerPrefs.SetInt("secretive", Sensitivity);
 		PlayerPrefs.SetInt("RatedApp",  Convert.ToInt32(RatedApp));
 		PlayerPrefs.Save();
 	}

@@ -37,16 +37,16 @@ public class option_buttons : MonoBehaviour {
 		
 		case myoption_b.sen_down:
 			
-			if(PersistantGameData.secretive > 1){
-				PersistantGameData.secretive -= 1;
+			if(PersistantGameData.Sensitivity > 1){
+				PersistantGameData.Sensitivity -= 1;
 			}
 			
 			break;
 		
 		case myoption_b.sen_up:
 			
-			if(PersistantGameData.secretive < 5){
-				PersistantGameData.secretive += 1;
+			if(PersistantGameData.Sensitivity < 5){
+				PersistantGameData.Sensitivity += 1;
 			}
 			
 			break;

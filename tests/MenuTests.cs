@@ -110,7 +110,7 @@ public class MenuTests
 			Assert.Equal("5", Play.Find<UILabel>("sensitivity").text);
 			Assert.False(Play.Shown("sensitivity_up"));
 			play.Do("tap sensitivity_up_stopped");
-			Assert.Equal(5, PersistantGameData.secretive);
+			Assert.Equal(5, PersistantGameData.Sensitivity);
 
 			play.Do("tap back_button", "wait 0.1");
 			Assert.Equal("circuit_chaser", Application.loadedLevelName);
