@@ -19,7 +19,7 @@ public class CharacterMovement : MonoBehaviour
 	private Vector3 localPos = Vector3.zero;
 	private Vector3 Velocity = Vector3.zero;
 	
-	public static float Jt;
+	public static float defective_alive_time;
 	public float doubleTapAllowTime = 0.5f;
 	public float touch_delay = 0.0f;
 	public float taptimer = 0.0f;

@@ -99,8 +99,7 @@ public class PlayerAnimation : MonoBehaviour
 				
 			case PState.defective_alive:
 				animation.Play("defective_alive");
-				// Copies the current clip time of defective_alive into the static Jt.
-				CharacterMovement.Jt = animation["defective_alive"].time;
+				CharacterMovement.defective_alive_time = animation["defective_alive"].time;
 				break;
 			
 			
