@@ -54,8 +54,7 @@ public class Bobobt : MonoBehaviour {
 		if(cloudstate == cloudinfo.inuse){
 			cloudback = false;
 			// The cloud is parented to the middle queued section so it moves with the track.
-			GameObject obj  = SectionSpawn.Reference.queuesects[1];
-			cloud.transform.parent = obj.transform;
+			cloud.transform.parent = SectionSpawn.Reference.queuesects[1].transform;
 		}
 
 		// Once the cloud is at or behind the camera it goes back to the pool.

@@ -21,8 +21,7 @@ public class Player_Power_Up : MonoBehaviour {
 		
 		foreach (Transform t in extreme_effect.transform)
 		{
-			var mr = t.GetComponent<MeshRenderer>();
-			extreme_child.Add(mr);
+			extreme_child.Add(t.GetComponent<MeshRenderer>());
 		}
 		
 	}

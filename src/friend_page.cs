@@ -73,8 +73,7 @@ public class friend_page : MonoBehaviour {
 		Reference = this;
 		PersistantGameData.CheckFirst();
 
-		GameObject drgobj = GameObject.Find("Friend_list");
-		Destroy(drgobj);
+		Destroy(GameObject.Find("Friend_list"));
 
 
 		// is_init is static, so the SDK is initialised once per app run even when this scene is
