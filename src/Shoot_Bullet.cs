@@ -49,9 +49,9 @@ public class Shoot_Bullet : MonoBehaviour {
 	{
 		Reference = this;
 		player = GameObject.FindGameObjectWithTag ("Player");
-		foreach(Transform number in bullet_pool_parent)
+		foreach(Transform bullet in bullet_pool_parent)
 		{
-			bullet_pool.Add(number.gameObject);
+			bullet_pool.Add(bullet.gameObject);
 		}
 		numOfp = bullet_pool.Count;
 		

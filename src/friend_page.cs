@@ -205,12 +205,12 @@ public class friend_page : MonoBehaviour {
 		// Posts the local best only when it is at least the posted value, so the posted score
 		// never goes down. The post result is ignored.
 		if(PersistantGameData.BestScoreFacebook <= PersistantGameData.BestScoreLocal){
-			Dictionary<string,string> test = new Dictionary<string, string>();
-			test["score"] = PersistantGameData.BestScoreLocal.ToString();
+			Dictionary<string,string> score_data = new Dictionary<string, string>();
+			score_data["score"] = PersistantGameData.BestScoreLocal.ToString();
 
 			FB.API("/me/scores",HttpMethod.POST,(r) =>
           {
-          },test);
+          },score_data);
 
 			PersistantGameData.BestScoreFacebook = PersistantGameData.BestScoreLocal;
 		}
@@ -333,7 +333,7 @@ public class friend_page : MonoBehaviour {
 
 	}
 	
-	private void cf(Texture t) {
+	private void UserPicCallback(Texture t) {
 		user_pic.material.mainTexture = t;
 	}
 
