@@ -1,6 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-/// Empty listener; the Android listener above holds all the ad handling.
+/// Empty listener; ChartboostAndroidEventListener holds all the ad handling.
 /// </summary>
 public class ChartboostEventListener : MonoBehaviour {}

@@ -48,7 +48,7 @@ public class Player_Power_Up : MonoBehaviour {
 			case PPU_info.extreme:
 				if(killall)
 				{
-					// While killall is set, every pooled enemy in move state is zeroed each frame.
+					// While killall is set, every enemy in use is zeroed each frame.
 					for(int i = 0; i < EnemySpawn.Reference.numOfe; ++i)
 					{
 						if(EnemySpawn.Reference.pool_enemy_script[i].enemystate == es.inuse)
