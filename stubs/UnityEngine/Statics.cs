@@ -140,7 +140,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Queries against the active, enabled sphere colliders of the scene.</summary>
+	/// <summary>Queries against the active, enabled colliders of the scene, each taken as a sphere of its radius.</summary>
 	public static class Physics
 	{
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)

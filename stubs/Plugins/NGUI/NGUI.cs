@@ -1,6 +1,6 @@
 // Stand-in for NGUI, the menus' UI library: the widgets keep their state (nothing is drawn), the tweens
-// really move and scale their object over their time, and UICamera delivers a touch's OnPress and
-// OnClick to the widget under it. Only what the game's scripts and the host call.
+// really move and scale their object over their time, and UICamera sends a touch's OnPress and
+// OnClick to the widget that the host names. Only what the game's scripts and the host call.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -91,7 +91,7 @@ public class TweenScale : UITweener
 	}
 }
 
-/// <summary>NGUI's event camera: sends a touch's messages to the widget it hit.</summary>
+/// <summary>NGUI's event camera: sends a touch's messages to the widget that the host names.</summary>
 public class UICamera : MonoBehaviour
 {
 	public static void Notify(GameObject go, string funcName, object obj)
