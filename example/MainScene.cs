@@ -86,7 +86,7 @@ public static partial class Scenes
 		hud.black_screen = Node<UITexture>("black_screen", overlays).gameObject;
 		UITexture[] screens = new UITexture[4];
 		string[] screenNames = { "red_damage_screen", "web_over_screen", "ink_screen_outer", "ink_group" };
-		for(int i = 0; i < 4; i++) screens[i] = Node<UITexture>(screenNames[i], overlays, default(Vector3), false);
+		for(int i = 0; i < screenNames.Length; i++) screens[i] = Node<UITexture>(screenNames[i], overlays, default(Vector3), false);
 
 		GameObject lessons = Panel("tutorial");
 		Tutorial tutorial = Node<Tutorial>("Tutorial");
@@ -192,7 +192,7 @@ public static partial class Scenes
 		title.start_screen_textures = new Texture[] { Blank("recycle"), Blank("can_esc"), Blank("incinerate"), Blank("escape") };
 		Transform[] menu = new Transform[6];
 		string[] names = { "shop_screen", "option_screen", "stats_screen", "upgrade_screen", "ink_logo", "friend_plate" };
-		for(int i = 0; i < 6; i++) menu[i] = Solid(Node(names[i], null, V(-45 + 15 * i + (i > 2 ? 15 : 0), 5, -90)), 5).transform;
+		for(int i = 0; i < names.Length; i++) menu[i] = Solid(Node(names[i], null, V(-45 + 15 * i + (i > 2 ? 15 : 0), 5, -90)), 5).transform;
 		title.score_screen = menu[0];
 		title.option_screen = menu[1];
 		title.stats_screen = menu[2];

@@ -75,9 +75,8 @@ public class Session
 	/// <summary>A finger held down and moved so many pixels each frame: steering, and shooting while held.</summary>
 	static void Drag(float dx, float dy, int frames)
 	{
-		Vector2 delta = new Vector2(dx, dy);
 		Frames(1, Finger(TouchPhase.Began, default(Vector2)));
-		Frames(frames, Finger(dx == 0 && dy == 0 ? TouchPhase.Stationary : TouchPhase.Moved, delta));
+		Frames(frames, Finger(dx == 0 && dy == 0 ? TouchPhase.Stationary : TouchPhase.Moved, new Vector2(dx, dy)));
 		Frames(1, Finger(TouchPhase.Ended, default(Vector2)));
 	}
 

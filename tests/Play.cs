@@ -21,7 +21,7 @@ public sealed class Play : IDisposable
 	public readonly string Prefs;
 	Session session;
 
-	// A broken job can leave a script's loop spinning (a pool that never refills): the run then fails instead of hanging.
+	// A broken script can leave its loop spinning (a pool that never refills): the run then fails instead of hanging.
 	readonly System.Threading.Timer watchdog = new System.Threading.Timer(_ => Environment.FailFast("a test ran over two minutes: the game is stuck"), null, 120000, -1);
 
 	public Play(string prefs = null)
